@@ -68,7 +68,10 @@ public class IniFile
 
 		int nBegin = m_Offset;
 		int nEnd = nBegin;
-		++nEnd;
+		if ( !Is_NewLine( m_Buffer[nBegin] ) )
+		{
+			++nEnd;
+		}
         // The first byte is always taken, so a blank line comes back as a one-character line
         // break, not as empty.
         int nCount = 1;

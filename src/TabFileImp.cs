@@ -126,10 +126,13 @@ public class TabFileImp
                 {
                     ++i;
                 }
-                // Only terminated lines are counted, so a last line without a trailing newline is
-                // not a row; with "a\nb" the height is 1.
                 ++nNewRow;
             }
+        }
+        // A last line without a trailing newline is a row too; with "a\nb" the height is 2.
+        if (m_Buffer.Length > 0 && !Is_NewLine(m_Buffer[m_Buffer.Length - 1]))
+        {
+            ++nNewRow;
         }
 
         m_nWidth = nNewColumn;
@@ -200,8 +203,8 @@ public class TabFileImp
     }
 
     /// <summary>
-    /// Sequential line reader driven by m_Offset, separate from the cell table; a CR LF pair yields
-    /// an extra empty line.
+    /// Sequential line reader driven by m_Offset, separate from the cell table; a CR LF pair is one
+    /// line break.
     /// </summary>
     public string ReadLine()
     {
@@ -216,6 +219,10 @@ public class TabFileImp
                 if (ch == 10 || ch == 13)
                 {
                     string text = ReadLine(m_Buffer, m_Offset, offset - m_Offset - 1);
+                    if (ch == 13 && offset < length && m_Buffer[offset] == 10)
+                    {
+                        ++offset;
+                    }
                     m_Offset = offset;
                     return text;
                 }

@@ -11,6 +11,7 @@ public class IniFileTests
         Assert.Equal("Hero", ini.GetString("Main", "name", "-"));
         // Split at the first '=' only.
         Assert.Equal("b=c", ini.GetString("Main", "a", "-"));
+        // [Other] follows a blank line with LF line ends.
         Assert.Equal("2", ini.GetString("Other", "b", "-"));
         Assert.Equal("-", ini.GetString("Main", "missing", "-"));
         Assert.Equal("-", ini.GetString("Missing", "name", "-"));

@@ -19,14 +19,16 @@ public class TabFileImpTests
         Assert.Equal("", tab.GetString(3, "Price"));
         Assert.Equal(7, tab.GetInteger(2, "Weight", 7));
         Assert.Equal("?", tab.GetString(2, "Weight", "?"));
+        // The last row has no trailing newline.
         Assert.Equal("Bow", tab.GetString(6, "Name"));
     }
 
     [Fact]
     public void ReadsLinesOneByOne()
     {
-        TabFileImp tab = new TabFileImp(Encoding.UTF8.GetBytes("a\tb\nc"));
+        TabFileImp tab = new TabFileImp(Encoding.UTF8.GetBytes("a\tb\r\nc"));
 
+        // CR LF is one line break.
         Assert.Equal("a\tb", tab.ReadLine());
         Assert.True(tab.canRead);
         Assert.Equal("c", tab.ReadLine());
