@@ -21,7 +21,6 @@ namespace UnityEngine
         {
             T component = new T();
             component.m_GameObject = this;
-            component.name = name;
             return component;
         }
     }

@@ -24,9 +24,7 @@ namespace UnityEngine
                 return null;
             }
 
-            TextAsset asset = new TextAsset(File.ReadAllBytes(found[0]));
-            asset.name = Path.GetFileName(file);
-            return asset;
+            return new TextAsset(File.ReadAllBytes(found[0]));
         }
     }
 }
