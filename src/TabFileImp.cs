@@ -231,9 +231,9 @@ public class TabFileImp
             // Assumes that the end of the file contains an incomplete line
             // at the end. This mirrors the behavior in StreamReader.
             ++offset;
-            string text1 = ReadLine(m_Buffer, m_Offset, offset - m_Offset - 1);
+            string lastLine = ReadLine(m_Buffer, m_Offset, offset - m_Offset - 1);
             m_Offset = offset;
-            return text1;
+            return lastLine;
         }
         else
         {
