@@ -78,8 +78,7 @@ public class TabFileData<T> where T : TabDataBase
             {
                 // Every row gets a new instance built through its parameterless constructor, which
                 // may be non-public.
-                var t = typeof(T);
-                ConstructorInfo constructor = t.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[0], new ParameterModifier[0]);
+                ConstructorInfo constructor = typeof(T).GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[0], new ParameterModifier[0]);
                 T obj = (T)constructor.Invoke(new System.Object[0]);
 
                 bool ret = obj.GetValue(_tabFile, i);
