@@ -25,7 +25,7 @@ class Program
 {
     static void Main()
     {
-        // 1. Hit point: the animation event on the hero's child reaches the listener with the hero.
+        // Hit point: the animation event on the hero's child reaches the listener with the hero.
         GameObject hero = new GameObject("Hero");
         GameObject weapon = new GameObject("Weapon");
         weapon.transform.parent = hero.transform;
@@ -33,14 +33,14 @@ class Program
         Messenger<GameObject>.AddListener("OnHitPoint", OnHitPoint);
         handler.OnHitPoint();
 
-        // 2. INI settings.
+        // INI settings.
         IniFile ini = new IniFile("config");
         foreach (string key in ini.GetKeys("Main"))
         {
             Console.WriteLine("Main." + key + " = " + ini.GetString("Main", key, ""));
         }
 
-        // 3. Typed table.
+        // Typed table.
         TabFileData<ItemData> items = new TabFileData<ItemData>();
         items.Load("items");
         foreach (ItemData item in items.Data.Values)
@@ -48,7 +48,7 @@ class Program
             Console.WriteLine("item " + item.ID + ": " + item.Name + ", " + item.Price);
         }
 
-        // 4. Native bytes, asked for as native code does, with an ANSI C string.
+        // Native bytes, asked for as native code does, with an ANSI C string.
         IntPtr path = Marshal.StringToHGlobalAnsi("items");
         UInt32 size = 0;
         IntPtr data = NativeTextAsset.Load(ref size, path);
